@@ -41,9 +41,11 @@ public class CBravoToTests : IClassFixture<StubServer>
         CBravoTo a = new CBravoTo(), b = new CBravoTo();
         BravoToData received = null;
         ManualResetEventSlim pushed = new ManualResetEventSlim();
-        a.ActUpdated += (sender, e) => { received = e.MessageData; pushed.Set(); };
+        a.ActUpdated += (sender, e) => { if (e.MessageData.User == "B") { received = e.MessageData; pushed.Set(); } };
 
         Assert.True(a.ClientEnter(new LANNEVELClientInfo()));
+        // After its own send, a still gets pushes.
+        Assert.True(a.SendMessage(new BravoToData { User = "A" }));
         Assert.True(b.ClientEnter(new LANNEVELClientInfo()));
         Assert.True(b.SendMessage(new BravoToData { Dept = "Dev", User = "B", Data = new LANNEVELClientInfo() }));
         Assert.True(pushed.Wait(10000));

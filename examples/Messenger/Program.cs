@@ -20,9 +20,7 @@ public static class Program
         string line;
         while (reached && (line = Console.ReadLine()) != null)
         {
-            // SendMessage ends the session, so ClientEnter is called again to keep getting pushes.
-            reached = client.SendMessage(new BravoToData { Dept = args[0], User = args[1], Data = line })
-                && client.ClientEnter(new LANNEVELClientInfo());
+            reached = client.SendMessage(new BravoToData { Dept = args[0], User = args[1], Data = line });
         }
         if (!reached)
         {

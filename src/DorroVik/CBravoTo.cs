@@ -34,12 +34,13 @@ namespace DorroVik
         {
             if (m_serviceProxy != null)
             {
-                // A closed, closing or faulted channel cannot be reused in WCF, so it is dropped
-                // and a new proxy is built below.
+                // A closed, closing or faulted channel cannot be reused in WCF, so it is aborted to
+                // release it, dropped, and a new proxy is built below.
                 if (m_serviceProxy.State == CommunicationState.Closed ||
                     m_serviceProxy.State == CommunicationState.Closing ||
                     m_serviceProxy.State == CommunicationState.Faulted)
                 {
+                    m_serviceProxy.Abort();
                     m_serviceProxy = null;
                 }
                 else
@@ -120,13 +121,10 @@ namespace DorroVik
             }
             catch (Exception)
             {
-                return false;
-            }
-            finally
-            {
-                // Closing here ends the session, so callbacks stop until ClientEnter is called
-                // again.
+                // Only a failed send closes the proxy; after a good one the session stays open
+                // for callbacks.
                 DisconnectWcf(m_serviceProxy);
+                return false;
             }
         }
 
